@@ -346,10 +346,10 @@ namespace Installer
             if (appHeader.isUninstaller == true)
                 {
                 String tempPath = System.IO.Path.GetTempPath();
-                // GetTempPath returns a trailing backslash, but GetDirectoryName does not.
+                // GetTempPath returns a trailing separator (\ on Windows), but GetDirectoryName does not.
                 // Trimming it lets the Equals check match the copy's own folder; without the trim,
                 // every copy would relaunch again.
-                if (tempPath.EndsWith("\\") == true) tempPath = tempPath.Substring(0, tempPath.Length - 1);
+                if (tempPath.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString()) == true) tempPath = tempPath.Substring(0, tempPath.Length - 1);
                 // Equals here is an exact, case-sensitive string comparison of the two paths.
                 if (installAppPath.Equals(tempPath) == false)
                     {
@@ -805,15 +805,15 @@ namespace Installer
             try
                 {
                 // remove files
-                if (System.IO.Directory.Exists(programPath + "\\" + this.CompanyName + "\\" + installProductName) == true)
+                if (System.IO.Directory.Exists(programPath + "\\" + installCompanyName + "\\" + installProductName) == true)
                     {
-                    packer.trashFilesInDirectory(programPath + "\\" + this.CompanyName + "\\" + installProductName, true, true);
+                    packer.trashFilesInDirectory(programPath + "\\" + installCompanyName + "\\" + installProductName, true, true);
                     }
                 // The company folder is removed only when it holds no files, so other products
                 // installed under it survive.
-                if (System.IO.Directory.Exists(programPath + "\\" + this.CompanyName) == true && packer.countFilesInDirectory(0, programPath + "\\" + this.CompanyName, true) == 0)
+                if (System.IO.Directory.Exists(programPath + "\\" + installCompanyName) == true && packer.countFilesInDirectory(0, programPath + "\\" + installCompanyName, true) == 0)
                     {
-                    packer.trashFilesInDirectory(programPath + "\\" + this.CompanyName, true, true);
+                    packer.trashFilesInDirectory(programPath + "\\" + installCompanyName, true, true);
                     }
                 }
             catch { result = false; }
@@ -822,9 +822,9 @@ namespace Installer
                 {
                 try
                     {
-                    if (System.IO.Directory.Exists(programPath + "\\" + this.CompanyName) == true && packer.countFilesInDirectory(0, programPath + "\\" + this.CompanyName, true) == 0)
+                    if (System.IO.Directory.Exists(programPath + "\\" + installCompanyName) == true && packer.countFilesInDirectory(0, programPath + "\\" + installCompanyName, true) == 0)
                         {
-                        packer.trashFilesInDirectory(programPath + "\\" + this.CompanyName, true, true);
+                        packer.trashFilesInDirectory(programPath + "\\" + installCompanyName, true, true);
                         }
                     }
                 catch { }

@@ -1,0 +1,9 @@
+#!/bin/bash
+# Stand-in for the Windows host the installer was written for: runs the command it is given (for
+# example `mono src/bin/Debug/net48/Installer.exe`) under Mono with what Windows always has.
+# MONO_IOMAP=all lets the code's backslash paths work as they are, and the
+# Software\Microsoft\Windows\CurrentVersion\Uninstall key is made in Mono's registry store when it
+# is missing (without it the installer's registerUninstaller silently writes nothing).
+export MONO_IOMAP=all
+mkdir -p "${MONO_REGISTRY_PATH:-/etc/mono/registry}/LocalMachine/software/microsoft/windows/currentversion/uninstall"
+exec "$@"
