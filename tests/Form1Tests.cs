@@ -4,7 +4,6 @@ using System.IO.Compression;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using Installer;
 using tools;
 using Xunit;
 
@@ -34,7 +33,6 @@ namespace Installer.Tests
 
         private static void removeInstall()
             {
-            if (File.Exists(programPath) == true) File.Delete(programPath);
             if (Directory.Exists(companyPath) == true) Directory.Delete(companyPath, true);
             if (Directory.Exists(startMenuPath) == true) Directory.Delete(startMenuPath, true);
             if (Directory.Exists(preferencesPath) == true) Directory.Delete(preferencesPath, true);
