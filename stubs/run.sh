@@ -3,7 +3,12 @@
 # example `mono src/bin/Debug/net48/Installer.exe`) under Mono with what Windows always has.
 # MONO_IOMAP=all lets the code's backslash paths work as they are, and the
 # Software\Microsoft\Windows\CurrentVersion\Uninstall key is made in Mono's registry store when it
-# is missing (without it the installer's registerUninstaller silently writes nothing).
+# is missing (without it the installer's registerUninstaller silently writes nothing). COM's
+# ole32 is stubs/ole32.c, built here into stubs/bin and put on the library path.
 export MONO_IOMAP=all
 mkdir -p "${MONO_REGISTRY_PATH:-/etc/mono/registry}/LocalMachine/software/microsoft/windows/currentversion/uninstall"
+stubs="$(cd "$(dirname "$0")" && pwd)"
+mkdir -p "$stubs/bin"
+gcc -shared -fPIC -o "$stubs/bin/libole32.so" "$stubs/ole32.c"
+export LD_LIBRARY_PATH="$stubs/bin${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
 exec "$@"
