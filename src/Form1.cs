@@ -559,8 +559,9 @@ namespace Installer
                     {
                     // The folder and every shortcut in it are removed together. This covers
                     // shortcuts whose names were localized in a different language at install
-                    // time.
-                    System.IO.Directory.Delete(startPath + "\\" + installProductName, true);
+                    // time. A folder that is already gone is not an error.
+                    if (System.IO.Directory.Exists(startPath + "\\" + installProductName) == true)
+                        System.IO.Directory.Delete(startPath + "\\" + installProductName, true);
                     }
                 return;
                 }
@@ -691,6 +692,8 @@ namespace Installer
                 uninstKey.SetValue("EstimatedSize", (int)(installSize / 1024), RegistryValueKind.DWord);
             // The quotes are needed because the path contains spaces.
             uninstKey.SetValue("UninstallString", "\"" + appPath + "\\" + installProductName + " Uninstaller.exe" + "\"");
+            uninstKey.Close();
+            key.Close();
             return;
             }
 
@@ -720,6 +723,7 @@ namespace Installer
             // Passing false makes a missing key not an error, so uninstalling twice does not throw
             // here.
             key.DeleteSubKeyTree(guidName, false);
+            key.Close();
             return;
             }
 
@@ -839,9 +843,17 @@ namespace Installer
                 catch { }
                 }
             // uninstall start menu shortcuts
-            addOrRemoveStartMenu(true, true, true);
+            try
+                {
+                addOrRemoveStartMenu(true, true, true);
+                }
+            catch { result = false; }
             // delete preferences left in local application trash if empty folders result
-            trashPreferences();
+            try
+                {
+                trashPreferences();
+                }
+            catch { result = false; }
             // uninstall desktop shortcut
             String desktopPath;
             try
@@ -897,8 +909,8 @@ namespace Installer
             this.setLanguage(tools.common.language.getActiveLanguage());
             button_install.Enabled = false;
             button_install.Refresh();
-            // Starts as true; only the return value of doInstaller or doUninstaller turns it
-            // false.
+            // Starts as true; the return value of doInstaller or doUninstaller, or an exception
+            // from either, turns it false.
             installSucceeded = true;
             // perform action
             try
@@ -912,7 +924,7 @@ namespace Installer
                     if (installSucceeded == true) button_play.Visible = true;
                     }
                 }
-            catch { }
+            catch { installSucceeded = false; }
             // complete
             progress_install.Visible = false;
             button_install.Enabled = true;
@@ -944,7 +956,7 @@ namespace Installer
             programPath = programPath + "\\" + installCompanyName + "\\" + installProductName;
             button_play.Text = button_play.Text + ". . .";
             button_play.Enabled = false;
-            button_install.Refresh();
+            button_play.Refresh();
             try
                 {
                 ProcessStartInfo startInfo = new ProcessStartInfo(programPath + "\\" + installProductName + ".exe");
