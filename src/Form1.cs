@@ -657,17 +657,17 @@ namespace Installer
             catch { appPath = null; }
             if (appPath == null) return;
             RegistryKey key, uninstKey;
-            Guid guide;
+            Guid guid;
             String guidName;
             appPath = appPath + "\\" + installCompanyName + "\\" + installProductName;
             // open uninstall registry
             key = Registry.LocalMachine.OpenSubKey(uninstallRegPath, true);
             if (key == null) return;
             // create entry for the app folder
-            guide = new Guid(installUninstallGUID);
+            guid = new Guid(installUninstallGUID);
             // The "B" format gives the braced form, e.g. "{9e87461e-8cc1-4b0a-900c-03ec64b920d5}",
             // as the subkey name.
-            guidName = guide.ToString("B");
+            guidName = guid.ToString("B");
             // An existing key is reused, so a reinstall overwrites the earlier values instead of
             // adding a second entry.
             uninstKey = key.OpenSubKey(guidName, true);
@@ -711,15 +711,15 @@ namespace Installer
             catch { appPath = null; }
             if (appPath == null) return;
             RegistryKey key;
-            Guid guide;
+            Guid guid;
             String guidName;
             appPath = appPath + "\\" + installCompanyName + "\\" + installProductName;
             // open uninstall registry
             key = Registry.LocalMachine.OpenSubKey(uninstallRegPath, true);
             if (key == null) return;
             // delete entry for the app folder
-            guide = new Guid(installUninstallGUID);
-            guidName = guide.ToString("B");
+            guid = new Guid(installUninstallGUID);
+            guidName = guid.ToString("B");
             // Passing false makes a missing key not an error, so uninstalling twice does not throw
             // here.
             key.DeleteSubKeyTree(guidName, false);
