@@ -30,7 +30,7 @@ namespace Installer
         private string installAppPath;
         private string installAppName;
         // installer language
-        private int installLanguage = 4;
+        private int installLanguage = tools.common.language.lang_English;
         private static string[] languageNames = new string[]
             {
             "العربية",               // app_lang_Arabic + same in local
@@ -378,11 +378,10 @@ namespace Installer
                 combo_languages.Items.Add(Form1.languageNames[i]);
                 }
             // set english
-            int lang = tools.common.language.lang_English;
             // -1 can never equal a language index, so setLanguage always runs its full update on
             // the first call.
             installLanguage = -1;
-            this.setLanguage(lang);
+            this.setLanguage(tools.common.language.lang_English);
             // configure fields depending on run state
             combo_languages.Visible = false;
             button_play.Visible = false;
