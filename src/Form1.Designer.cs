@@ -3,14 +3,14 @@ namespace Installer
     partial class Form1
         {
         /// <summary>
-        /// Variable designer required.
+        /// Required designer variable.
         /// </summary>
         private System.ComponentModel.IContainer components = null;
 
         /// <summary>
-        /// Clean up all resources used.
+        /// Clean up any resources being used.
         /// </summary>
-        /// <param name="disposing">true if managed resources should be deleted, otherwise the false.</param>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
             {
             if (disposing && (components != null))
@@ -23,8 +23,8 @@ namespace Installer
         #region Windows Form Designer generated code
 
         /// <summary>
-        /// Designer fields in modification - do not modify the contents
-        /// of this routine with the code designer
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
         /// </summary>
         private void InitializeComponent()
             {
